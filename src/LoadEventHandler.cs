@@ -1,0 +1,4 @@
+/// <summary>
+/// A parameterless callback for load events.
+/// </summary>
+public delegate void LoadEventHandler();

@@ -1,0 +1,52 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System.Collections;
+
+public class blink : MonoBehaviour
+{
+    private Image image;
+
+    void Start()
+    {
+        image = GetComponent<Image>();
+        StartBlinking();
+    }
+
+    void Update()
+    {
+    }
+
+    /// <summary>
+    /// Switches the alpha between 0 and 1 every 0.6 s. The switch matches only the exact text "0"
+    /// or "1" of the alpha.
+    /// </summary>
+    IEnumerator Blink()
+    {
+        while (true)
+        {
+            switch (image.color.a.ToString())
+            {
+                case "0":
+                    image.color = new Color(image.color.r, image.color.g, image.color.b, 1);
+                    yield return new WaitForSeconds(0.6f);
+                    break;
+                case "1":
+                    image.color = new Color(image.color.r, image.color.g, image.color.b, 0);
+                    yield return new WaitForSeconds(0.6f);
+                    break;
+            }
+        }
+    }
+
+    void StartBlinking()
+    {
+        // Stops any earlier blink loop so that only one runs.
+        StopAllCoroutines();
+        StartCoroutine("Blink");
+    }
+
+    void StopBlinking()
+    {
+        StopAllCoroutines();
+    }
+}
