@@ -8,7 +8,7 @@ using UnityEngine.UI;
 public class ShopSceneControllerScript : MonoBehaviour {
 
 	public Text gemsText;
-	public event LoadEventHandler OnShopChange;
+	public event ShopChangeEventHandler OnShopChange;
 
 	// Use this for initialization
 	void Start () {
