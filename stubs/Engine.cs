@@ -122,6 +122,7 @@ namespace UnityEngine {
 		/// </summary>
 		public void StartCoroutine (string methodName) {
 			var routine = (IEnumerator)GetType ().GetMethod (methodName, Engine.AnyInstance).Invoke (this, null);
+			// A new list, since a clone starts out sharing its template's.
 			coroutines = coroutines.Append ((routine, 0f)).ToList ();
 			Engine.Resume (this, routine);
 		}
