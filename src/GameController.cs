@@ -124,14 +124,14 @@ public class GameController : MonoBehaviour {
 
 	public void SaveData () {
 		// File.Create overwrites the whole save each time.
-		FileStream file = File.Create (Application.persistentDataPath + "/data.bin");
+		using FileStream file = File.Create (Application.persistentDataPath + "/data.bin");
 		bf.Serialize (file, gameData);
 		file.Close ();
 	}
 
 	public void LoadData () {
 		if(File.Exists(Application.persistentDataPath+"/data.bin")) {
-			FileStream file = File.Open (Application.persistentDataPath+"/data.bin", FileMode.Open);
+			using FileStream file = File.Open (Application.persistentDataPath+"/data.bin", FileMode.Open);
 			gameData = (GameData)bf.Deserialize (file);
 			file.Close ();
 		} else {

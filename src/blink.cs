@@ -17,8 +17,7 @@ public class blink : MonoBehaviour
     }
 
     /// <summary>
-    /// Switches the alpha between 0 and 1 every 0.6 s. The switch matches only the exact text "0"
-    /// or "1" of the alpha.
+    /// Switches the alpha between 0 and 1 every 0.6 s; any alpha but exactly 0 switches to 0.
     /// </summary>
     IEnumerator Blink()
     {
@@ -31,6 +30,7 @@ public class blink : MonoBehaviour
                     yield return new WaitForSeconds(0.6f);
                     break;
                 case "1":
+                default:
                     image.color = new Color(image.color.r, image.color.g, image.color.b, 0);
                     yield return new WaitForSeconds(0.6f);
                     break;

@@ -37,6 +37,12 @@ public class sceneControllerScript : MonoBehaviour
 
     private float playtime;
 
+    /// <summary>
+    /// The score and playtime a resumed run starts with, already added at its earlier game over.
+    /// </summary>
+    private int resumedPoints;
+    private float resumedPlaytime;
+
     //Recieve touches
     //Create a row of rocks
 
@@ -58,11 +64,13 @@ public class sceneControllerScript : MonoBehaviour
         if(GameController.controller.gameData.getNumber("resuming") != 0f)
         {
             points = (int)GameController.controller.gameData.getNumber("lastScore");
+            resumedPoints = points;
             GameController.controller.gameData.setNumber("resuming", 0f);
             print("RESUMING");
             // Shifts the start time back by the earlier playtime, so setGameOver measures the
             // whole run, old part included.
             playtime = Time.timeSinceLevelLoad - GameController.controller.gameData.getNumber("lastPlaytime");
+            resumedPlaytime = GameController.controller.gameData.getNumber("lastPlaytime");
         }
         else
         {
@@ -159,11 +167,11 @@ public class sceneControllerScript : MonoBehaviour
 
             GameController.controller.gameData.increaseNumber("games", 1);
             GameController.controller.gameData.setNumber("lastScore", points);
-            GameController.controller.gameData.increaseNumber("totalHeight", points);
+            GameController.controller.gameData.increaseNumber("totalHeight", points - resumedPoints);
             GameController.controller.gameData.increaseNumber("gems", gemsCollected);
             GameController.controller.gameData.increaseNumber("totalGems", gemsCollected);
             GameController.controller.gameData.setNumber("lastGems", gemsCollected);
-            GameController.controller.gameData.increaseNumber("playtime", playtime);
+            GameController.controller.gameData.increaseNumber("playtime", playtime - resumedPlaytime);
             GameController.controller.gameData.setNumber("lastPlaytime", playtime);
             // highScore is only ever raised.
             if (points > GameController.controller.gameData.getNumber("highScore"))

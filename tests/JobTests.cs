@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.UI;
@@ -108,6 +109,8 @@ public class JobTests : GameTest {
 		float alpha = instructions.color.a;
 		Host.Do ("wait 0.6");
 		Assert.NotEqual (alpha, instructions.color.a);
+		instructions.color = new Color (1, 1, 1, 0.5f);
+		Assert.True (Task.Run (() => Host.Do ("wait 0.6")).Wait (5000));
 		Transform player = GameObject.Find ("player").transform;
 		Vector3 start = player.position;
 		var rocks = Engine.objects.Select (o => o.GetComponent<rockScript> ()).Where (r => r != null).ToDictionary (r => r, r => r.transform.position.y);
@@ -192,6 +195,8 @@ public class JobTests : GameTest {
 		Hop (false);
 		Assert.True (Data.getNumber ("lastPlaytime") > playtime);
 		Assert.True (Data.getNumber ("lastScore") > score);
+		Assert.Equal (Data.getNumber ("lastScore"), Data.getNumber ("totalHeight"));
+		Assert.Equal (Data.getNumber ("lastPlaytime"), Data.getNumber ("playtime"), 3);
 	}
 
 	[Fact]
