@@ -38,7 +38,7 @@ public class backgroundScript : MonoBehaviour {
 		// Spawns only after the current slide ends, and at most once per piece.
 		if (perc > 1f && backgroundNeeded && !backgroundCreated) {
 			backgroundCreated = true;
-			GameObject c = Instantiate (cliff) as GameObject;
+			GameObject c = Instantiate (cliff);
 			// Stacks the new piece edge to edge: this center plus half of each height.
 			Vector3 f = new Vector3 (0, transform.position.y + GetComponent <SpriteRenderer> ().bounds.size.y / 2 + c.GetComponent <SpriteRenderer> ().bounds.size.y / 2, 0);
 			c.transform.position = f;

@@ -211,11 +211,11 @@ public class sceneControllerScript : MonoBehaviour
 
 
         GameObject myRock = Instantiate(rock);
-        myRock.transform.position = new Vector3(lastRockPosition, (i*1f) - 5.0f, 3);
+        myRock.transform.position = new Vector3(lastRockPosition, i - 5.0f, 3);
 
         if(i == 3)
         {
-            player.SendMessage("setPosition", new Vector3(lastRockPosition, (i*1f) - 5.0f, 3));
+            player.SendMessage("setPosition", new Vector3(lastRockPosition, i - 5.0f, 3));
         }
     }
 
