@@ -38,13 +38,13 @@ public class backgroundScript : MonoBehaviour {
 		// Spawns only after the current slide ends, and at most once per piece.
 		if (perc > 1f && backgroundNeeded && !backgroundCreated) {
 			backgroundCreated = true;
-			GameObject c = Instantiate (cliff);
+			GameObject newCliff = Instantiate (cliff);
 			// Stacks the new piece edge to edge: this center plus half of each height.
-			Vector3 f = new Vector3 (0, transform.position.y + GetComponent <SpriteRenderer> ().bounds.size.y / 2 + c.GetComponent <SpriteRenderer> ().bounds.size.y / 2, 0);
-			c.transform.position = f;
+			Vector3 newPosition = new Vector3 (0, transform.position.y + GetComponent <SpriteRenderer> ().bounds.size.y / 2 + newCliff.GetComponent <SpriteRenderer> ().bounds.size.y / 2, 0);
+			newCliff.transform.position = newPosition;
 			// The new piece needs endPos set too, or its Update would lerp it back to the origin.
-			c.SendMessage ("setPosition", f);
-			c.GetComponent<SpriteRenderer>().sprite = GameController.controller.cliffSprites[sceneControllerScript.getBackgroundId()];
+			newCliff.SendMessage ("setPosition", newPosition);
+			newCliff.GetComponent<SpriteRenderer>().sprite = GameController.controller.cliffSprites[sceneControllerScript.getBackgroundId()];
 		}
 		if (transform.position.y < -15) {
 			Destroy (gameObject);
