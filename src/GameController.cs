@@ -19,7 +19,7 @@ public class GameController : MonoBehaviour {
 	private AsyncOperation async;
 	public Texture2D texture;
 	public event LoadEventHandler OnDataLoad;
-	private float lastOpacity;
+	private float slideProgress;
 	private bool transition;
 
 	/// <summary>
@@ -42,7 +42,7 @@ public class GameController : MonoBehaviour {
 		// Ignores new scene requests while a load is in progress, so double taps start only one
 		// load.
 		if (!isSceneLoading()) {
-		lastOpacity = 0;
+		slideProgress = 0;
 		transition = false;
 		async = SceneManager.LoadSceneAsync (sceneName);
 		}
@@ -50,7 +50,7 @@ public class GameController : MonoBehaviour {
 
 	public void changeSceneWithTransition (string sceneName) {
 		if (!isSceneLoading()) {
-		lastOpacity = 0;
+		slideProgress = 0;
 		transition = true;
 		async = SceneManager.LoadSceneAsync (sceneName);
 		}
@@ -91,12 +91,12 @@ public class GameController : MonoBehaviour {
 	void OnGUI() {
 		if (async != null && !async.isDone && transition)
 		{
-			// Slides the texture up from the bottom over about two seconds at half opacity speed.
-			lastOpacity += Time.deltaTime*0.5f;
-			if (lastOpacity > 1) {
-				lastOpacity = 1f;
+			// Slides the texture up from the bottom over two seconds.
+			slideProgress += Time.deltaTime*0.5f;
+			if (slideProgress > 1) {
+				slideProgress = 1f;
 			}
-			GUI.DrawTexture (new Rect(0, (1-lastOpacity) * Screen.height, Screen.width, Screen.height), texture);
+			GUI.DrawTexture (new Rect(0, (1-slideProgress) * Screen.height, Screen.width, Screen.height), texture);
 		}
 	}
 
