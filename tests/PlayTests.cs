@@ -7,9 +7,9 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One test a job of shared/JOBS.md, played through the host's commands.
+/// One test a feature, played through the host's commands.
 /// </summary>
-public class JobTests : GameTest {
+public class PlayTests : GameTest {
 	static AudioSource Audio => GameController.controller.GetComponent<AudioSource> ();
 
 	[Fact]
