@@ -69,8 +69,8 @@ public class sceneControllerScript : MonoBehaviour
             print("RESUMING");
             // Shifts the start time back by the earlier playtime, so setGameOver measures the
             // whole run, old part included.
-            playtime = Time.timeSinceLevelLoad - GameController.controller.gameData.getNumber("lastPlaytime");
             resumedPlaytime = GameController.controller.gameData.getNumber("lastPlaytime");
+            playtime = Time.timeSinceLevelLoad - resumedPlaytime;
         }
         else
         {
